@@ -246,9 +246,8 @@ public class GameController : MonoBehaviour
 
 		if (file != "false")
 		{
-			// Remembers the chosen folder for the next save; the path is cut at its last
-			// backslash.
-			folderLocation = file.Remove(file.LastIndexOf('\\'));
+			// Remembers the chosen folder for the next save.
+			folderLocation = Path.GetDirectoryName(file);
 			PlayerPrefs.SetString("PicsFolder", folderLocation);
 			PlayerPrefs.Save();
 			ScreenCapture.CaptureScreenshot(file);

@@ -31,13 +31,13 @@ public class KeyChange : MonoBehaviour
 		if (PlayerPrefs.HasKey("Left"))
 		{
 			InputController.horizontal.neg = PlayerPrefs.GetString("Left");
-			buttons[2].text = PlayerPrefs.GetString("Left");
+			buttons[3].text = PlayerPrefs.GetString("Left");
 		}
 
 		if (PlayerPrefs.HasKey("Right"))
 		{
 			InputController.horizontal.pos = PlayerPrefs.GetString("Right");
-			buttons[3].text = PlayerPrefs.GetString("Right");
+			buttons[2].text = PlayerPrefs.GetString("Right");
 		}
 
 		if (PlayerPrefs.HasKey("Paint"))
