@@ -61,8 +61,11 @@ public class Scene
 
 		panel = new GameObject("KeyPanel");
 		var defaults = new[] { "w", "s", "d", "a", "e" };
-		for (int i = 0; i < 5; i++) labels[i] = new GameObject("Label" + i).AddComponent<TextMeshProUGUI>();
-		for (int i = 0; i < 5; i++) labels[i].text = defaults[i];
+		for (int i = 0; i < 5; i++)
+		{
+			labels[i] = new GameObject("Label" + i).AddComponent<TextMeshProUGUI>();
+			labels[i].text = defaults[i];
+		}
 		keys = Host.Set(panel.AddComponent<KeyChange>(), "buttons", labels);
 		panel.SetActive(false);
 		Host.Set(new GameObject("Input").AddComponent<InputController>(), "baseVertical", Axis("w", "s"), "baseHorizontal", Axis("d", "a"), "kc", keys);
