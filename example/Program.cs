@@ -25,8 +25,6 @@ public class Scene
 	public TextMeshProUGUI townText;
 	public MenuFunction menuFunction;
 	public ClickToMove clickToMove;
-	public DrawEffect drawEffect;
-	public EntityCam entityCam;
 	public LCExampleScript printer;
 
 	public Scene()
@@ -45,7 +43,7 @@ public class Scene
 		marker.SetActive(false);
 		clickToMove = Host.Set(cam.AddComponent<ClickToMove>(), "player", player.transform, "toPosition", marker.transform, "layerMask", (LayerMask)1, "fade", new GameObject("Fade").AddComponent<Animator>());
 		clickToMove.enabled = false;
-		drawEffect = Host.Set(cam.AddComponent<DrawEffect>(), "draw", Shader.Find("Draw"), "draw2", Shader.Find("Draw2"), "noise", new Texture2D(8, 8), "width", 1.5f, "threshold", .2f, "replacement", Shader.Find("DepthNormals"));
+		Host.Set(cam.AddComponent<DrawEffect>(), "draw", Shader.Find("Draw"), "draw2", Shader.Find("Draw2"), "noise", new Texture2D(8, 8), "width", 1.5f, "threshold", .2f, "replacement", Shader.Find("DepthNormals"));
 		Box("Ground", "Concrete", new Vector3(0, -.5f, 0), new Vector3(100, 1, 100));
 		Box("House", "Untagged", new Vector3(0, 2, 8), new Vector3(4, 4, 2));
 
@@ -94,7 +92,7 @@ public class Scene
 		Host.Set(cat.AddComponent<LookAt>(), "player", player.transform, "tick", 1f, "max", 3f, "anim", "Stretch", "sound", "Meow");
 		var entity = new GameObject("EntityCamera");
 		entity.AddComponent<Camera>();
-		entityCam = Host.Set(entity.AddComponent<EntityCam>(), "shader", Shader.Find("Entity"), "rep", Shader.Find("EntityReplace"));
+		Host.Set(entity.AddComponent<EntityCam>(), "shader", Shader.Find("Entity"), "rep", Shader.Find("EntityReplace"));
 		printer = new GameObject("Printer").AddComponent<LCExampleScript>();
 		printer.texture2D = new Texture2D(16, 16);
 		printer.inputField = new GameObject("PathField").AddComponent<InputField>();
