@@ -11,7 +11,7 @@ public class ConstantRandForce : MonoBehaviour {
 	}
 	
 
-	void Update ()
+	void FixedUpdate ()
 	{
 		// direction.x and .y give the world X and Z force; direction.z sets how quickly the noise
 		// varies.

@@ -38,10 +38,13 @@ public class DrawEffect : MonoBehaviour
 			t = new RenderTexture(GetComponent<Camera>().scaledPixelWidth, GetComponent<Camera>().scaledPixelHeight, 32);
 		}
 		
-		// With ExecuteInEditMode this can run before Start, so the camera and replacement shader
-		// are set here as well.
+		// With ExecuteInEditMode this can run before Start, so the camera, materials and replacement
+		// shader are set here as well.
 		if (MainCamera == null)
 		{
+			mat = new Material(draw);
+			mat2 = new Material(draw2);
+			mat.SetTexture("_NoiseTex", noise);
 			MainCamera = GetComponent<Camera>();
 			MainCamera.SetReplacementShader(replacement, null);
 		}
@@ -54,7 +57,7 @@ public class DrawEffect : MonoBehaviour
 		var invViewProj = GL.GetGPUProjectionMatrix(MainCamera.projectionMatrix, true).inverse;
 		mat.SetMatrix("_ClipToView", invViewProj);
 		
-		Graphics.Blit(source, mat);
-		Graphics.Blit(source, mat2);
+		Graphics.Blit(source, t, mat);
+		Graphics.Blit(t, destination, mat2);
 	}
 }

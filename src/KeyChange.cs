@@ -54,7 +54,7 @@ public class KeyChange : MonoBehaviour
 	void Update()
 	{
 		// A click or Escape closes the panel without rebinding.
-		if (Input.GetMouseButton(0) || Input.GetMouseButton(0) || Input.GetKey(KeyCode.Escape))
+		if (Input.GetMouseButton(0) || Input.GetMouseButton(1) || Input.GetKey(KeyCode.Escape))
 		{
 			gameObject.SetActive(false);
 		}
@@ -78,32 +78,35 @@ public class KeyChange : MonoBehaviour
 
 	void ChangeKey()
 	{
+		// Bound lower case, as key names are.
+		string key = Input.inputString[0].ToString().ToLowerInvariant();
+
 		switch(keyRef)
 		{
 			case 0:
-				InputController.vertical.pos = Input.inputString[0].ToString();
-				buttons[0].text = Input.inputString[0].ToString();
-				PlayerPrefs.SetString("Up", Input.inputString[0].ToString());
+				InputController.vertical.pos = key;
+				buttons[0].text = key;
+				PlayerPrefs.SetString("Up", key);
 				break;
 			case 1:
-				InputController.vertical.neg = Input.inputString[0].ToString();
-				buttons[1].text = Input.inputString[0].ToString();
-				PlayerPrefs.SetString("Down", Input.inputString[0].ToString());
+				InputController.vertical.neg = key;
+				buttons[1].text = key;
+				PlayerPrefs.SetString("Down", key);
 				break;
 			case 2:
-				InputController.horizontal.pos = Input.inputString[0].ToString();
-				buttons[2].text = Input.inputString[0].ToString();
-				PlayerPrefs.SetString("Right", Input.inputString[0].ToString());
+				InputController.horizontal.pos = key;
+				buttons[2].text = key;
+				PlayerPrefs.SetString("Right", key);
 				break;
 			case 3:
-				InputController.horizontal.neg = Input.inputString[0].ToString();
-				buttons[3].text = Input.inputString[0].ToString();
-				PlayerPrefs.SetString("Left", Input.inputString[0].ToString());
+				InputController.horizontal.neg = key;
+				buttons[3].text = key;
+				PlayerPrefs.SetString("Left", key);
 				break;
 			case 4:
-				GameController.paintkey = Input.inputString[0].ToString();
-				buttons[4].text = Input.inputString[0].ToString();
-				PlayerPrefs.SetString("Paint", Input.inputString[0].ToString());
+				GameController.paintkey = key;
+				buttons[4].text = key;
+				PlayerPrefs.SetString("Paint", key);
 				break;
 		}
 

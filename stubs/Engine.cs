@@ -123,9 +123,10 @@ namespace UnityEngine
 			inputString = string.Concat(held.Where(k => k.Length == 1 && !last.Contains(k)));
 		}
 		public static bool anyKey => held.Count > 0;
-		public static bool GetKey(string name) => held.Contains(name);
-		public static bool GetKeyDown(string name) => held.Contains(name) && !last.Contains(name);
-		public static bool GetKeyUp(string name) => last.Contains(name) && !held.Contains(name);
+		/// <summary>As in the engine, key names are lower case: another name is unknown and throws.</summary>
+		public static bool GetKey(string name) => name == name.ToLowerInvariant() ? held.Contains(name) : throw new ArgumentException("Input Key named: " + name + " is unknown");
+		public static bool GetKeyDown(string name) => GetKey(name) && !last.Contains(name);
+		public static bool GetKeyUp(string name) => !GetKey(name) && last.Contains(name);
 		public static bool GetKey(KeyCode key) => GetKey(key.ToString().ToLower());
 		public static bool GetKeyDown(KeyCode key) => GetKeyDown(key.ToString().ToLower());
 		public static bool GetMouseButton(int button) => GetKey("mouse" + button);
@@ -337,7 +338,6 @@ namespace UnityEngine
 	{
 		/// <summary>This frame's blits.</summary>
 		public static readonly List<(Texture source, RenderTexture destination, Material mat)> blits = new();
-		public static void Blit(Texture source, Material mat) => Blit(source, null, mat);
 		public static void Blit(Texture source, RenderTexture dest, Material mat) => blits.Add((source, dest, mat));
 	}
 

@@ -1,6 +1,6 @@
 // Stand-in for the host's part that the Unity player does: it holds the scene's objects, sets
 // [SerializeField] fields as a scene file would, and runs frames (Start on every new behaviour before any
-// Update, then Update, coroutines, rigidbodies and OnRenderImage on cameras).
+// Update, then FixedUpdate once a frame, Update, coroutines, rigidbodies and OnRenderImage on cameras).
 using System.Collections;
 using System.Reflection;
 
@@ -49,6 +49,7 @@ namespace UnityEngine
 				b.started = true;
 				Call(b, "Start");
 			}
+			foreach (var b in Live<MonoBehaviour>()) Call(b, "FixedUpdate");
 			foreach (var b in Live<MonoBehaviour>()) if (b.started && b.enabled && b.gameObject.activeInHierarchy) Call(b, "Update");
 			foreach (var r in routines.ToList()) if (r.Ready && !r.Next()) routines.Remove(r);
 			foreach (var body in Live<Rigidbody>()) body.transform.position += body.velocity * Time.deltaTime;

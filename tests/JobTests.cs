@@ -192,9 +192,12 @@ public class JobTests
 		s.Run("rebind 2");
 		Log(() => s.Run("1 k"));
 		Assert.Equal("k", s.labels[2].text);
+		s.Run("rebind 3");
+		Log(() => s.Run("1 J"));
 		s = new Scene();
 		s.Run("25 k");
 		Assert.Equal("k", s.labels[2].text);
+		Assert.Equal("j", s.labels[3].text);
 		Assert.True(At.x > 1);
 	}
 
@@ -236,6 +239,8 @@ public class JobTests
 		Assert.Equal(1.5f, draw.GetFloat("_Width"));
 		Assert.NotNull(draw.GetTexture("_NoiseTex"));
 		Assert.Equal("Draw2", Graphics.blits[1].mat.shader.name);
+		Assert.NotNull(Graphics.blits[0].destination);
+		Assert.Same(Graphics.blits[0].destination, Graphics.blits[1].source);
 		Assert.Equal("Entity", Graphics.blits[2].mat.shader.name);
 	}
 
