@@ -54,8 +54,7 @@ public class DrawEffect : MonoBehaviour
 		
 		// Inverse of the GPU projection only, with the render-texture flip applied, so the shader
 		// can rebuild view-space positions.
-		var invViewProj = GL.GetGPUProjectionMatrix(MainCamera.projectionMatrix, true).inverse;
-		mat.SetMatrix("_ClipToView", invViewProj);
+		mat.SetMatrix("_ClipToView", GL.GetGPUProjectionMatrix(MainCamera.projectionMatrix, true).inverse);
 		
 		Graphics.Blit(source, t, mat);
 		Graphics.Blit(t, destination, mat2);
