@@ -49,8 +49,8 @@ namespace UnityEngine
 				b.started = true;
 				Call(b, "Start");
 			}
-			foreach (var b in Live<MonoBehaviour>()) Call(b, "FixedUpdate");
-			foreach (var b in Live<MonoBehaviour>()) if (b.started && b.enabled && b.gameObject.activeInHierarchy) Call(b, "Update");
+			foreach (var method in new[] { "FixedUpdate", "Update" })
+				foreach (var b in Live<MonoBehaviour>()) if (b.started && b.enabled && b.gameObject.activeInHierarchy) Call(b, method);
 			foreach (var r in routines.ToList()) if (r.Ready && !r.Next()) routines.Remove(r);
 			foreach (var body in Live<Rigidbody>()) body.transform.position += body.velocity * Time.deltaTime;
 			var screen = new RenderTexture(Screen.width, Screen.height, 24);
